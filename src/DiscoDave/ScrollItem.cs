@@ -1,0 +1,11 @@
+using FENBENOR;
+
+namespace DiscoDave
+{
+    class ScrollItem
+    {
+        public CharacterData CharacterData;
+        public CharacterUnlockDetails UnlockDetails;
+        public UICharacterWrapper UICharacter;
+    }
+}

@@ -1,0 +1,11 @@
+namespace FENBENOR {
+    /// <summary>
+    /// Proxy to use different services.
+    /// </summary>
+    public interface IAnalytics {
+        /// <summary>
+        /// Generic log method.
+        /// </summary>
+        void Log(AnalyticsEvent analyticsEvent);
+    }
+}
