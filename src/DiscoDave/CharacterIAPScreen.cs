@@ -1,10 +1,7 @@
-using DiscoDave.Characters;
 using FENBENOR.IAP;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-
-using CharacterData = DiscoDave.Characters.CharacterData;
 
 namespace DiscoDave
 {

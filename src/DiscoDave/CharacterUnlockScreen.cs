@@ -101,7 +101,7 @@ namespace DiscoDave
 			// The extraction is drawn before coins are charged; CoinsUnlock then applies that same
 			// extraction.
 			LotteryExtraction extraction = _characterUnlocker.UnlockRandom();
-			Characters.CharacterData character = extraction.Character;
+			CharacterData character = extraction.Character;
 			_unlockedCharacterId = character.Id;
 			_characterUnlocker.CoinsUnlock(extraction);
 
@@ -128,7 +128,7 @@ namespace DiscoDave
 		private void UpdateCoinsUI() {
 			_coinsText.text = _playerProfile.Coins.ToString();
 		}
-		private float StartUnlockAnimation(Characters.CharacterData character, bool isNew) {
+		private float StartUnlockAnimation(CharacterData character, bool isNew) {
 			_audio.PauseMusic(true);
 			_audio.PlayWinPrize();
 
@@ -151,7 +151,7 @@ namespace DiscoDave
 			_musicBoxAnimation.Play(ANIMATION_NAME);
 			return _musicBoxAnimation[ANIMATION_NAME].length;
 		}
-		private IEnumerator ShowCharacterInfo(Characters.CharacterData character, float animLength, bool isNew) {
+		private IEnumerator ShowCharacterInfo(CharacterData character, float animLength, bool isNew) {
 			yield return new WaitForSeconds(animLength);
 
 			_newMessageText.text = isNew ? "NEW!" : "ALREADY OWNED";

@@ -102,7 +102,7 @@ namespace DiscoDave
 
         private void Update() {
 
-            Swipe? swipe = _swipes.Update();
+            Swipe swipe = _swipes.Update();
             if (swipe.HasValue) {
                 _tutorial.Consume(TutorialEvents.UserSwiped);
             }

@@ -177,6 +177,7 @@ namespace DiscoDave
         void OnApplicationQuit()
         {
             _playerProfile.Save();
+            _navigationAnalytics.LogSession();
             Resources.UnloadUnusedAssets();
         }
 
@@ -242,7 +243,7 @@ namespace DiscoDave
 
         private void InitFreeGifter()
         {
-            FreeGifter gifter = new FreeGifter(_playerProfile, _buildConfig.FreeGiftUnlockTime);
+            FreeGifter gifter = new FreeGifter(_playerProfile, _buildConfig.FreeGiftUnlockTime, _buildConfig.FreeGiftMinCoins, _buildConfig.FreeGiftMaxCoins);
             AtlasExtensions.RegisterSingleton<FreeGifter>(gifter);
         }
 

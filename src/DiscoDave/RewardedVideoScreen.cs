@@ -76,6 +76,8 @@ namespace DiscoDave
 
 			_uiActivator.AddGroup(TO_SHOW_AFTER_ANIMATION, 
 				  					  _continueButton.gameObject);
+
+			_continueButton.onClick.AddListener(ContinueButtonHandler);
 		}
 
 		public void AddedToStack(ScreenParams paramz)
@@ -132,6 +134,11 @@ namespace DiscoDave
 			// Continue appears only once the count-up finishes, so the player cannot leave
 			// mid-payout.
 			_uiActivator.SetActive(TO_SHOW_AFTER_ANIMATION, true);
+		}
+
+		public void ContinueButtonHandler()
+		{
+			_screenStack.Pop();
 		}
 
 		public void RemovedFromStack()

@@ -1,0 +1,5 @@
+namespace DiscoDave {
+  public enum CharacterEvent {
+    DaveHitGround, DaveAtMaxHeight, DaveMoved
+  }
+}

@@ -1,0 +1,5 @@
+namespace DiscoDave {
+    public interface ISwipeSource {
+        Swipe Update();
+    }
+}

@@ -1,0 +1,5 @@
+namespace DiscoDave {
+    public interface ITutorial {
+        void Consume(TutorialEvent evnt);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace FENBENOR {
+    public interface IAds {
+        bool HasInterstitial();
+        void ShowInterstitial();
+        bool HasRewardedVideo();
+        void ShowRewardedVideo(Action onWatched);
+    }
+}

@@ -1,0 +1,6 @@
+namespace FENBENOR {
+    public interface IInterstitialAds {
+        bool HasAd();
+        void ShowAd();
+    }
+}

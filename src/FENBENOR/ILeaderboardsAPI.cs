@@ -1,0 +1,6 @@
+namespace FENBENOR {
+    public interface ILeaderboardsAPI {
+        void Init();
+        void DisplayLeaderboard(string id);
+    }
+}

@@ -1,0 +1,5 @@
+namespace FENBENOR {
+    public interface ILogger {
+        void Log(string message);
+    }
+}

@@ -1,0 +1,5 @@
+namespace FENBENOR {
+    public interface IPicker<T> {
+        T Pick();
+    }
+}

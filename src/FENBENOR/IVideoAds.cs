@@ -1,0 +1,8 @@
+using System;
+
+namespace FENBENOR {
+    public interface IVideoAds {
+        bool HasAd();
+        void ShowAd(Action onCompleteCallback);
+    }
+}
