@@ -53,6 +53,11 @@ namespace DiscoDave.Host {
                 Fill(c);
             }
 
+            var menu = ui.transform.Find("_mainMenuPanel");
+            foreach (var stat in new[] { "_highScore", "_coins" }) {
+                menu.Find(stat).SetParent(menu.Find("_statsBanner"), false);
+            }
+
             ui.SetActive(true);
             mainGo.SetActive(true);
             return main;
