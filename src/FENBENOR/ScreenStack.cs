@@ -40,8 +40,9 @@ namespace FENBENOR {
                 }
             }
             _stack.Add(data);
-            data.Screen.AddedToStack(paramz);
+            // Before AddedToStack, which may push further screens: OnPush sees this one on top.
             OnPush(this);
+            data.Screen.AddedToStack(paramz);
         }
 
         public void Pop() {

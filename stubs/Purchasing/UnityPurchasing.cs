@@ -79,8 +79,11 @@ namespace UnityEngine.Purchasing {
     }
 
     public class Product {
-        internal Product(ProductDefinition definition) {
+        /// <summary>A product as the store hands it over; tests pass a receipt and transaction id.</summary>
+        public Product(ProductDefinition definition, string receipt = null, string transactionID = null) {
             this.definition = definition;
+            this.receipt = receipt;
+            this.transactionID = transactionID;
         }
 
         public ProductDefinition definition { get; }
