@@ -89,10 +89,14 @@ namespace DiscoDave.Host {
         }
 
         /// <summary>
-        /// The button named so, or whose own or neighbouring Text shows the name.
+        /// The button named so, or whose own or neighbouring Text shows the name; a panel on top of
+        /// the stack covers the buttons of the screens under it.
         /// </summary>
         void Click(string name) {
-            var button = Active<Button>().FirstOrDefault(b => b.name == name
+            var stack = (FENBENOR.ScreenStack)typeof(Main).GetField("_screenStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Main);
+            var top = stack.Top().Screen as MonoBehaviour;
+            var buttons = top == null ? Active<Button>() : top.GetComponentsInChildren<Button>();
+            var button = buttons.FirstOrDefault(b => b.name == name
                 || b.GetComponentsInChildren<Text>().Any(t => t.text == name)
                 || b.transform.parent != null && b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.transform.parent == b.transform.parent && t.text == name));
             if (button == null) {
