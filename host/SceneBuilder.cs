@@ -127,7 +127,7 @@ namespace DiscoDave.Host {
             foreach (var field in Fields(c.GetType()).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField)))) {
                 var type = field.FieldType;
                 var value = field.GetValue(c);
-                if (value is UnityEngine.Object o && o != null || value != null && !(value is UnityEngine.Object)) {
+                if (value is UnityEngine.Object o ? o != null : value != null) {
                     continue;
                 }
                 if (type.IsArray) {
