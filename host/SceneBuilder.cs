@@ -84,6 +84,7 @@ namespace DiscoDave.Host {
             Set(tone, "_normalColor", Color.white);
             Set(tone, "_tonedColor", Color.gray);
             Set(tone, "_toneTransitionTime", 0.5f);
+            Set(board, "_toneChanger", tone);
             foreach (var c in AllComponents(board.transform).ToList()) {
                 Fill(c);
             }

@@ -77,8 +77,11 @@ namespace DiscoDave.Tests {
             Assert.Equal(1, Profile.Coins);
             Bounce(OnTarget);
             Assert.Contains("_scoreVisuals: 1\n", Show());
+            var material = centre.GetComponentInChildren<Renderer>().material;
+            Assert.Equal(Color.white, material.color);
             Bounce(t => !OnTarget(t));
             Frames(90);
+            Assert.Equal(Color.gray, material.color);
             Assert.StartsWith("[GameOverScreen]\n  _scoreText: 1\n  _highscoreLabel: NEW BEST!\n  _coinsText: 1\n", Show());
             Run("quit");
             Assert.Contains("\"Coins\":1,\"Score\":1,\"Highscore\":1", File.ReadAllText(Prefs));
@@ -131,8 +134,11 @@ namespace DiscoDave.Tests {
                 Assert.NotNull(Active<PauseScreen>());
                 Assert.Equal(0, Time.timeScale);
                 var height = Height();
+                var tile = DancerTile();
+                Run("key LeftArrow");
                 Frames(15);
                 Assert.Equal(height, Height());
+                Assert.Equal(tile, DancerTile());
                 Run("tap PauseScreen.ResumeButtonHandler");
                 Frames(1);
                 Assert.Contains("_countdownText: 3\n", Show());
@@ -142,7 +148,11 @@ namespace DiscoDave.Tests {
                 height = Height();
                 Frames(5);
                 Assert.NotEqual(height, Height());
+                Assert.Equal(tile, DancerTile());
             }
+            var from = DancerTile();
+            Run("key LeftArrow");
+            Assert.NotEqual(from, DancerTile());
         }
 
         [Fact]

@@ -34,6 +34,7 @@ namespace DiscoDave {
     float _phase;
     float _startTime;
     bool _running;
+    bool _paused;
     bool _moved;
     bool _hasTarget;
     int _targetIndex;
@@ -59,6 +60,7 @@ namespace DiscoDave {
       if(_character != null)
         UnityEngine.Object.Destroy(_character.gameObject);
       _character = character;
+      _board.ToneChanger.FadeOut();
 
       foreach(var tile in _board.Tiles) {
         int colorIndex = UnityEngine.Random.Range(0, Board.Palette.Length);
@@ -88,7 +90,7 @@ namespace DiscoDave {
         return;
 
       BoardSwipe boardSwipe = _swipeSource.Update(swipe);
-      if(boardSwipe.HasValue)
+      if(boardSwipe.HasValue && !_paused)
         Move(boardSwipe.Direction);
 
       float previous = _phase;
@@ -103,17 +105,18 @@ namespace DiscoDave {
     }
 
     /// <summary>
-    /// Stops a running speed change; pausing sets the time scale to 0 at once.
+    /// Stops a running speed change; pausing sets the time scale to 0 at once, and a paused round
+    /// takes no moves until the next SetSpeed.
     /// </summary>
     public void SetPaused(bool paused) {
       _coroutines.StopCoroutine(_speedCoroutine);
-      float speed = paused ? 0 : 1;
-      Tone(speed);
-      Time.timeScale = speed;
+      _paused = paused;
+      Time.timeScale = paused ? 0 : 1;
     }
 
     public void SetSpeed(float speed, float duration) {
       _coroutines.StopCoroutine(_speedCoroutine);
+      _paused = false;
       Tone(speed);
       _speedCoroutine = _coroutines.StartCoroutine(ChangeSpeed(speed, duration));
     }
@@ -236,6 +239,7 @@ namespace DiscoDave {
 
       _running = false;
       _status.PlayLength = Time.time - _startTime;
+      _board.ToneChanger.FadeIn();
       _audio.PlayMenuMusic();
       OnGameOver?.Invoke(_status);
     }
