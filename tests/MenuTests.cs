@@ -97,6 +97,8 @@ namespace DiscoDave.Tests {
             Run("click _coinButton");
             Assert.True(Profile.HasBoughtProduct(IAPs.CoinMultiplier.Id));
             Assert.DoesNotContain("_coinButton", Show());
+            Assert.True(Active<ShopScreen>().transform.Find("_purchasedCoin").gameObject.activeSelf);
+            Sees("_adsButton/Text: $0.99");
             Run("tap ShopScreen.BackButtonHandler", "tap " + MENU);
             var board = Active<Board>();
             var coin = board.Tiles.OrderBy(t => (t.transform.position - board.Coin.transform.position).sqrMagnitude).First();

@@ -83,7 +83,7 @@ namespace DiscoDave
 			button.interactable = !alreadyBought && meta.AvailableToPurchase;
 
 			string priceMessage = meta.AvailableToPurchase ? meta.CurrencyPrice : LOCKED;
-			button.GetComponentInChildren<Text>().text = priceMessage;
+			button.GetComponentInChildren<Text>(true).text = priceMessage;
 
 			alternativeMessage.gameObject.SetActive(alreadyBought);
 		}

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 
-        public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
     }

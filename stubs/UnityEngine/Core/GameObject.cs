@@ -146,9 +146,9 @@ namespace UnityEngine
 
         public Component[] GetComponents(Type type) => _components.FindAll(type.IsInstanceOfType).ToArray();
 
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            var all = GetComponentsInChildren<T>();
+            var all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default;
         }
 
