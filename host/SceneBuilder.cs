@@ -13,7 +13,18 @@ namespace DiscoDave.Host {
     public static class SceneBuilder {
         const BindingFlags FIELDS = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
+        static readonly string[] CHEATS = { "ResetData", "AddCoins", "UnlockCharacters", "ActivateFPSCounter" };
+        static readonly Dictionary<string, string[]> BUTTON_FIELDS = new Dictionary<string, string[]> {
+            ["CharacterUnlockScreen.PickButtonHandler"] = new[] { "_unlockButton" },
+            ["GiftScreen.BackButtonHandler"] = new[] { "_backButton", "_continueButton" },
+        };
+
         static Transform _templates;
+
+        /// <summary>
+        /// Each button the scene wires to a screen's handler, with that handler as Type.Method.
+        /// </summary>
+        public static readonly Dictionary<Button, string> Handlers = new Dictionary<Button, string>();
 
         public static Main Build(BuildConfigType config) {
             _templates = Inactive("Prefabs").transform;
@@ -25,6 +36,12 @@ namespace DiscoDave.Host {
             ui.AddComponent<RectTransform>();
             var logo = Child(ui.transform, "LogoAnimation").AddComponent<LogoAnimation>();
             Set(logo, "_speed", 2f);
+            // The shown points sit on the screen, the hidden ones above its top.
+            foreach (var (field, y) in new[] { ("_logoShown", 0.75f), ("_ballShown", 0.6f), ("_logoHidden", 1.2f), ("_ballHidden", 1.2f) }) {
+                var point = Child(logo.transform, field).transform;
+                point.position = new Vector3(Screen.width / 2, Screen.height * y, 0);
+                Set(logo, field, point);
+            }
             foreach (var field in Fields(main.GetType()).Where(f => typeof(FENBENOR.IScreen).IsAssignableFrom(f.FieldType))) {
                 var panel = Child(ui.transform, field.Name);
                 panel.SetActive(false);
@@ -53,10 +70,18 @@ namespace DiscoDave.Host {
                 Fill(c);
             }
 
+            Handlers.Clear();
+            foreach (var screen in ui.GetComponentsInChildren<FENBENOR.IScreen>(true)) {
+                WireButtons((MonoBehaviour)screen);
+            }
             var menu = ui.transform.Find("_mainMenuPanel");
             foreach (var stat in new[] { "_highScore", "_coins" }) {
                 menu.Find(stat).SetParent(menu.Find("_statsBanner"), false);
             }
+            var shop = ui.transform.Find("_shopPanel");
+            shop.Find("_restoreButton").SetParent(shop.Find("_restoreArea"), false);
+            var characters = ui.transform.Find("_characterSelectionScreen");
+            characters.Find("_buttonText").SetParent(characters.Find("Button"), false);
 
             ui.SetActive(true);
             mainGo.SetActive(true);
@@ -90,6 +115,32 @@ namespace DiscoDave.Host {
             }
             Fill(tile.GetComponent<Tile>());
             return board;
+        }
+
+        /// <summary>
+        /// A screen's public handlers, and the cheats, get the buttons that call them: the screen's
+        /// own field for that button (a GameObject gets a Button), else a new child named after the
+        /// handler; the main menu's buttons but play sit under its buttons parent.
+        /// </summary>
+        static void WireButtons(MonoBehaviour screen) {
+            foreach (var method in screen.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)
+                    .Where(m => m.Name.EndsWith("Handler") || screen is CheatsScreen && CHEATS.Contains(m.Name))) {
+                string handler = screen.GetType().Name + "." + method.Name;
+                string name = method.Name.Replace("Handler", "");
+                string field = "_" + char.ToLower(name[0]) + name.Substring(1) + (name.EndsWith("Button") ? "" : "Button");
+                var objects = (BUTTON_FIELDS.GetValueOrDefault(handler) ?? new[] { field })
+                    .Select(f => Fields(screen.GetType()).FirstOrDefault(x => x.Name == f)?.GetValue(screen))
+                    .Select(v => v is Component c ? c.gameObject : v as GameObject).Where(go => go != null).ToList();
+                if (objects.Count == 0) {
+                    var parent = screen is MainMenuScreen && name != "PlayButton" ? screen.transform.Find("_buttonsParent") : screen.transform;
+                    objects.Add(Child(parent, name));
+                }
+                foreach (var go in objects) {
+                    var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+                    button.onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), screen, method));
+                    Handlers[button] = handler;
+                }
+            }
         }
 
         /// <summary>

@@ -78,27 +78,32 @@ namespace DiscoDave.Host {
             Frame(new KeyCode[0], false, true, CENTRE + delta);
         }
 
+        /// <summary>
+        /// The button on view that the scene wires to Type.Method.
+        /// </summary>
         void Tap(string arg) {
-            var parts = arg.Split('.');
-            var target = Active<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == parts[0]);
-            if (target == null) {
-                Console.WriteLine("error: no active " + parts[0]);
-                return;
-            }
-            target.GetType().GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes).Invoke(target, null);
+            Press(OnView().FirstOrDefault(b => SceneBuilder.Handlers.GetValueOrDefault(b) == arg), arg);
         }
 
         /// <summary>
-        /// The button named so, or whose own or neighbouring Text shows the name; a panel on top of
-        /// the stack covers the buttons of the screens under it.
+        /// The button on view named so, or whose own or neighbouring Text shows the name.
         /// </summary>
         void Click(string name) {
+            Press(OnView().FirstOrDefault(b => b.name == name
+                || b.GetComponentsInChildren<Text>().Any(t => t.text == name)
+                || b.transform.parent != null && b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.transform.parent == b.transform.parent && t.text == name)), name);
+        }
+
+        /// <summary>
+        /// The active buttons; a panel on top of the stack covers the buttons of the screens under it.
+        /// </summary>
+        IEnumerable<Button> OnView() {
             var stack = (FENBENOR.ScreenStack)typeof(Main).GetField("_screenStack", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Main);
             var top = stack.Top().Screen as MonoBehaviour;
-            var buttons = top == null ? Active<Button>() : top.GetComponentsInChildren<Button>();
-            var button = buttons.FirstOrDefault(b => b.name == name
-                || b.GetComponentsInChildren<Text>().Any(t => t.text == name)
-                || b.transform.parent != null && b.transform.parent.GetComponentsInChildren<Text>().Any(t => t.transform.parent == b.transform.parent && t.text == name));
+            return top == null ? Active<Button>() : top.GetComponentsInChildren<Button>();
+        }
+
+        void Press(Button button, string name) {
             if (button == null) {
                 Console.WriteLine("error: no active button " + name);
             } else if (!button.interactable) {

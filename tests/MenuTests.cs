@@ -162,9 +162,15 @@ namespace DiscoDave.Tests {
 
         [Fact]
         public void CheatsAddCoinsUnlockAllToggleFpsAndResetData() {
+            Begin(40);
+            Round();
+            Run("tap GameOverScreen.CheatsButtonHandler", "click _cheatsButton");
+            Assert.Null(Active<CheatsScreen>());
+            Assert.Equal(2, Count("error: no active button"));
+            Run("quit");
             Begin(40, 19, BuildConfigType.Debug);
             Round();
-            Run("tap GameOverScreen.CheatsButtonHandler", "tap CheatsScreen.AddCoins", "tap CheatsScreen.UnlockCharacters");
+            Run("click _cheatsButton", "tap CheatsScreen.AddCoins", "tap CheatsScreen.UnlockCharacters");
             Assert.Equal(140, Profile.Coins);
             Assert.Equal(21, Profile.GetUnlockedCharactersCount(GameCharacters.All));
             Func<bool> fps = () => Session.Active<Text>().Any(t => t.text.EndsWith(" FPS"));

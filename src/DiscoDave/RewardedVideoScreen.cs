@@ -76,8 +76,6 @@ namespace DiscoDave
 
 			_uiActivator.AddGroup(TO_SHOW_AFTER_ANIMATION, 
 				  					  _continueButton.gameObject);
-
-			_continueButton.onClick.AddListener(ContinueButtonHandler);
 		}
 
 		public void AddedToStack(ScreenParams paramz)
