@@ -18,27 +18,6 @@ namespace DiscoDave.Tests {
         }
 
         [Fact]
-        public void StreaksOfTwoOrMoreAreBankedIntoTheScoreAndTheStats() {
-            Start();
-            Play();
-            var game = AtlasExtensions.Resolve<Game>();
-            GameStatus end = null;
-            var old = game.OnGameOver;
-            game.OnGameOver = s => { end = s; old(s); };
-            Bounce(t => true);
-            Bounce(OnTarget);
-            Bounce(OnTarget);
-            Bounce(OnTarget, 24);
-            Bounce(OnTarget);
-            Bounce(OnTarget, 6);
-            Bounce(OnTarget, 8);
-            Bounce(OnTarget);
-            Bounce(OnTarget, 22);
-            Bounce(t => !OnTarget(t));
-            Assert.Equal((13L, 0, 2, 2.5f, 3), (end.Score, end.Combo, end.ComboCount, end.ComboValueAvg, end.ComboValueMax));
-        }
-
-        [Fact]
         public void ALosingLandingMissesTheCoinAndTheNextRoundStartsAfresh() {
             Start();
             Play();

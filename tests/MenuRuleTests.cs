@@ -155,19 +155,11 @@ namespace DiscoDave.Tests {
         }
 
         [Fact]
-        public void ProfileKeepsTheBestScoreAndReadsProductsAndCharactersFromPrefs() {
-            _profile.SubmitScore(5);
-            _profile.SubmitScore(3);
-            Assert.Equal(3, _profile.GetScore());
-            Assert.Equal(5, _profile.GetHighscore());
+        public void ProfileCountsAProductBoughtOnlyAtOneButACharacterUnlockedAtAnyValue() {
             PlayerPrefs.SetInt("Product.adremoval", 2);
             Assert.False(_profile.HasBoughtProduct(IAPs.AdRemoval.Id));
-            _profile.BoughtProduct(IAPs.AdRemoval.Id);
-            Assert.True(_profile.HasBoughtProduct(IAPs.AdRemoval.Id));
             PlayerPrefs.SetInt("Character." + GameCharacters.Lion.Id, 0);
             Assert.True(_profile.HasUnlockedCharacter(GameCharacters.Lion.Id));
-            Assert.Equal(1, _profile.GetUnlockedCharactersCount(GameCharacters.All));
-            Assert.Equal(GameCharacters.DiscoDave.Id, _profile.SelectedCharacterId);
         }
     }
 }

@@ -110,7 +110,7 @@ namespace DiscoDave.Tests {
         }
 
         [Fact]
-        public void TwoOnBeatLandingsThenAnOffBeatOneBankTheCombo() {
+        public void StreaksOfTwoOrMoreOnBeatLandingsAreBankedIntoTheScoreAndTheStats() {
             Start();
             Play();
             Bounce(t => true);
@@ -119,9 +119,15 @@ namespace DiscoDave.Tests {
             Assert.Contains("_scoreVisuals: 2\n  _comboVisuals: COMBO x2\n", Show());
             Bounce(OnTarget, 24);
             Assert.Contains("_scoreVisuals: 3\n  _scoreVisuals/_bonusText(Clone): +2\n", Show());
+            Bounce(OnTarget);
+            Bounce(OnTarget, 6);
+            Bounce(OnTarget, 8);
+            Bounce(OnTarget);
+            Bounce(OnTarget, 22);
             Bounce(t => !OnTarget(t));
             Frames(90);
-            Assert.Contains("_scoreText: 5\n", Show());
+            Assert.Contains("_scoreText: 13\n", Show());
+            Assert.Contains("GameOverStats {score: 13, comboCount: 2, comboValueAvg: 2.5, comboValueMax: 3, ", Output.ToString());
         }
 
         [Fact]

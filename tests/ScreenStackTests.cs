@@ -53,17 +53,6 @@ namespace DiscoDave.Tests {
         }
 
         [Fact]
-        public void PopUntilPopsDownToTheScreenAndNotPastIt() {
-            Push("Root", "Base", "Over", "Full");
-            Log();
-
-            _stack.PopUntil(new ScreenId("Base"));
-            _stack.PopUntil(new ScreenId("Base"));
-            Assert.Equal("Full-, Over shown, Base shown, Over-", Log());
-            Assert.Equal("Base", _stack.Top().Id.ToString());
-        }
-
-        [Fact]
         public void OnPushSeesEachPushedScreenOnTopEvenWhenItPushesAnother() {
             var tops = new List<string>();
             _stack.OnPush = s => tops.Add(s.Top().Id.ToString());

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 namespace DiscoDave {
-    public struct BoardSwipe {
-        public bool HasValue { get; set; }
-        public Vector3 Direction { get; set; }
-    }
+  public struct BoardSwipe {
+    public bool HasValue { get; set; }
+    public Vector3 Direction { get; set; }
+  }
 }
