@@ -12,15 +12,11 @@ namespace UnityEngine
 
         public Transform transform => _gameObject.transform;
 
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
+        public string tag => _gameObject.tag;
 
         public override string name { get => _gameObject.name; set => _gameObject.name = value; }
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-
-        public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
 

@@ -19,15 +19,14 @@ namespace UnityEngine
         internal static int _frameCount;
         internal static bool _inEndOfFrame, _loadPending;
         internal static KeyCode[] _keysDown = new KeyCode[0];
-        internal static bool _mouseDown, _mouse, _mouseBefore;
+        internal static bool _mouseDown, _mouse;
         internal static Vector3 _mousePosition;
         internal static int _sceneIndex;
-        internal static string _sceneName = "Main";
         static string _prefsPath;
 
-        public static event Action Resetting;
+        internal static event Action Resetting;
 
-        public static event Action<float> Ticking;
+        internal static event Action<float> Ticking;
 
         public static Action SceneBuilder { get; set; }
 
@@ -61,9 +60,7 @@ namespace UnityEngine
             _frameCount = 0;
             _inEndOfFrame = _loadPending = false;
             SetInput(new KeyCode[0], false, false, Vector3.zero);
-            _mouseBefore = false;
             _sceneIndex = 0;
-            _sceneName = "Main";
             PrefsPath = null;
             Resources._cache.Clear();
             Resources._root = null;
@@ -126,7 +123,6 @@ namespace UnityEngine
                 DestroyPending();
                 SceneBuilder?.Invoke();
             }
-            _mouseBefore = _mouse;
             _keysDown = new KeyCode[0];
             _mouseDown = _mouse = false;
         }

@@ -10,10 +10,6 @@ namespace UnityEngine
         internal bool _activeSelf = true;
         internal bool _dontDestroy;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, typeof(Transform))
         {
         }
@@ -133,18 +129,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (var c in _components)
-            {
-                if (c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type) => _components.FindAll(type.IsInstanceOfType).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {

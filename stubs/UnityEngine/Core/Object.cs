@@ -29,15 +29,11 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => !(o == null);
-
         public override bool Equals(object other) => other is Object o ? this == o : other == null && _destroyed;
 
         public override int GetHashCode() => _id;
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
-
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null);
 
@@ -62,8 +58,6 @@ namespace UnityEngine
         internal readonly Type[] _types;
 
         public RequireComponent(Type requiredComponent) { _types = new[] { requiredComponent }; }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { _types = new[] { requiredComponent, requiredComponent2 }; }
     }
 
 #pragma warning disable SYSLIB0050 // the Serializable/NotSerialized flags are what Unity's serializer reads

@@ -23,12 +23,6 @@ namespace UnityEngine
             return _cache[path] = g;
         }
 
-        public static T Load<T>(string path) where T : Object
-        {
-            var g = (GameObject)Load(path);
-            return g as T ?? g.GetComponent<T>();
-        }
-
         public static void UnloadUnusedAssets()
         {
         }
@@ -40,22 +34,15 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { buildIndex = Engine._sceneIndex, name = Engine._sceneName };
+        public static Scene GetActiveScene() => new Scene { buildIndex = Engine._sceneIndex };
 
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine._sceneIndex = sceneBuildIndex;
-            Engine._loadPending = true;
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            Engine._sceneName = sceneName;
             Engine._loadPending = true;
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Time, Input, KeyCode, Screen, SleepTimeout and Application.
 using System;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -10,8 +9,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => Engine._unscaledDeltaTime;
         public static float time => (float)Engine._time;
         public static float unscaledTime => (float)Engine._unscaledTime;
-        public static float realtimeSinceStartup => (float)Engine._unscaledTime;
-        public static int frameCount => Engine._frameCount;
         public static float timeScale { get => Engine._timeScale; set => Engine._timeScale = value; }
     }
 
@@ -21,23 +18,15 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) => Array.IndexOf(Engine._keysDown, key) >= 0;
 
-        public static bool GetKey(KeyCode key) => GetKeyDown(key);
-
         public static bool GetMouseButtonDown(int button) => button == 0 && Engine._mouseDown;
 
         public static bool GetMouseButton(int button) => button == 0 && Engine._mouse;
-
-        public static bool GetMouseButtonUp(int button) => button == 0 && Engine._mouseBefore && !Engine._mouse;
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        S = 115,
         UpArrow = 273, DownArrow, RightArrow, LeftArrow
     }
 
@@ -59,10 +48,6 @@ namespace UnityEngine
     {
         public static bool runInBackground { get; set; }
         public static string productName => "DiscoDave";
-        public static bool isPlaying => true;
-
-        public static string persistentDataPath =>
-            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), productName)).FullName;
 
         public static void OpenURL(string url) => Console.Out.WriteLine("Application.OpenURL: " + url);
     }

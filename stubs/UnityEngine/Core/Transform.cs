@@ -14,15 +14,11 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
 
-        public int childCount => _children.Count;
-
         public Transform GetChild(int index) => _children[index];
 
         public Transform Find(string n) => _children.Find(c => c.name == n);
 
         public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
-
-        public void SetParent(Transform p) => SetParent(p, true);
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -67,13 +63,9 @@ namespace UnityEngine
 
         public Vector3 lossyScale => _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-
-        public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
+        public Vector3 localEulerAngles => _localRotation.eulerAngles;
 
         public void Rotate(Vector3 axis, float angle) => _localRotation *= Quaternion.AngleAxis(angle, axis);
-
-        public void Rotate(float xAngle, float yAngle, float zAngle) => _localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -100,8 +92,6 @@ namespace UnityEngine
         Vector2 _size = new Vector2(100f, 100f);
 
         public Rect rect => new Rect(-_size.x / 2f, -_size.y / 2f, _size.x, _size.y);
-
-        public Vector2 sizeDelta { get => _size; set => _size = value; }
 
         public Vector2 anchoredPosition
         {
