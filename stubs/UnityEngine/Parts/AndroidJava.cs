@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's Android Java bridge (no device): calls give blank objects, the settings query a fixed device id.
-using System;
-
 namespace UnityEngine {
-    public class AndroidJavaObject : IDisposable {
+    public class AndroidJavaObject {
         const string DeviceId = "0123456789abcdef";
         readonly string _className;
 
@@ -18,16 +16,12 @@ namespace UnityEngine {
             return Blank<T>();
         }
 
-        public void Call(string methodName, params object[] args) { }
-
         public T CallStatic<T>(string methodName, params object[] args) {
             if (_className == "android.provider.Settings$Secure" && methodName == "getString" && args.Length > 1 && "android_id".Equals(args[1])) {
                 return (T)(object)DeviceId;
             }
             return Blank<T>();
         }
-
-        public void Dispose() { }
 
         static T Blank<T>() {
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("java.lang.Object") : default;

@@ -6,8 +6,6 @@ namespace UnityEngine {
         public string name;
         public float time, speed = 1, length = 1;
         public bool enabled;
-
-        public float normalizedTime { get => time / length; set => time = value * length; }
     }
 
     public class Animation : Behaviour {
@@ -31,10 +29,6 @@ namespace UnityEngine {
         }
 
         public bool isPlaying => _states.Exists(s => s.enabled);
-
-        public bool IsPlaying(string name) {
-            return _states.Exists(s => s.enabled && s.name == name);
-        }
 
         public bool Play() {
             return Play(_states.Count > 0 ? _states[0].name : "Take 001");
@@ -72,14 +66,12 @@ namespace UnityEngine {
         }
     }
 
-    public class AudioClip : Object {
-        public float length { get; set; }
-    }
+    public class AudioClip : Object { }
 
     public class AudioSource : Behaviour {
         public AudioClip clip;
         public bool loop;
-        public float pitch = 1, volume = 1;
+        public float pitch = 1;
         bool _paused;
 
         public bool isPlaying { get; private set; }
@@ -87,10 +79,6 @@ namespace UnityEngine {
         public void Play() {
             isPlaying = clip != null;
             _paused = false;
-        }
-
-        public void Stop() {
-            isPlaying = _paused = false;
         }
 
         public void Pause() {

@@ -31,13 +31,6 @@ namespace UnityEngine {
             }
         }
 
-        public int length => _keys.Length;
-
-        public int AddKey(float time, float value) {
-            keys = [.. _keys, new Keyframe(time, value)];
-            return Array.FindIndex(_keys, k => k.time == time);
-        }
-
         public float Evaluate(float time) {
             if (_keys.Length == 0) return 0;
             if (time <= _keys[0].time) return _keys[0].value;
@@ -50,10 +43,6 @@ namespace UnityEngine {
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
             return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-            return Linear(timeStart, valueStart, timeEnd, valueEnd);
         }
     }
 

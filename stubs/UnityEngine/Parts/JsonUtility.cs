@@ -10,14 +10,9 @@ using System.Text.Json.Nodes;
 namespace UnityEngine {
     public static class JsonUtility {
         static readonly JsonSerializerOptions _compact = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
-        static readonly JsonSerializerOptions _pretty = new JsonSerializerOptions(_compact) { WriteIndented = true, IndentSize = 4 };
 
         public static string ToJson(object obj) {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint) {
-            return obj == null ? "" : WriteFields(obj, obj.GetType()).ToJsonString(prettyPrint ? _pretty : _compact);
+            return obj == null ? "" : WriteFields(obj, obj.GetType()).ToJsonString(_compact);
         }
 
         public static T FromJson<T>(string json) {

@@ -17,7 +17,6 @@ namespace UnityEngine {
         readonly Dictionary<string, Color> _colors = new Dictionary<string, Color> { ["_Color"] = Color.white };
         readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> _offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         internal Renderer _owner;
 
         public Material(Shader shader) {
@@ -32,7 +31,6 @@ namespace UnityEngine {
             foreach (var p in source._colors) _colors[p.Key] = p.Value;
             foreach (var p in source._textures) _textures[p.Key] = p.Value;
             foreach (var p in source._offsets) _offsets[p.Key] = p.Value;
-            foreach (var p in source._floats) _floats[p.Key] = p.Value;
         }
 
         public Shader shader { get; set; }
@@ -41,7 +39,7 @@ namespace UnityEngine {
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
 
         public bool HasProperty(string name) {
-            return _colors.ContainsKey(name) || _textures.ContainsKey(name) || _offsets.ContainsKey(name) || _floats.ContainsKey(name);
+            return _colors.ContainsKey(name) || _textures.ContainsKey(name) || _offsets.ContainsKey(name);
         }
 
         public void SetColor(string name, Color value) { _colors[name] = value; }
@@ -50,8 +48,6 @@ namespace UnityEngine {
         public Texture GetTexture(string name) { return _textures.GetValueOrDefault(name); }
         public void SetTextureOffset(string name, Vector2 value) { _offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { return _offsets.GetValueOrDefault(name); }
-        public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { return _floats.GetValueOrDefault(name); }
     }
 
     public class Renderer : Component {
@@ -59,17 +55,7 @@ namespace UnityEngine {
         [SerializeField]
         Material[] _materials = new Material[0];
 
-        public Material sharedMaterial {
-            get => _materials.Length > 0 ? _materials[0] : null;
-            set {
-                if (_materials.Length == 0) _materials = new Material[1];
-                _materials[0] = value;
-            }
-        }
-
-        public Material[] sharedMaterials { get => (Material[])_materials.Clone(); set => _materials = (Material[])value.Clone(); }
-
-        public Material material { get => materials[0]; set => sharedMaterial = value; }
+        public Material material => materials[0];
 
         // Each slot is replaced once by this renderer's own copy.
         public Material[] materials {
@@ -80,7 +66,6 @@ namespace UnityEngine {
                 }
                 return (Material[])_materials.Clone();
             }
-            set => sharedMaterials = value;
         }
     }
 
@@ -93,7 +78,7 @@ namespace UnityEngine {
         public int height { get; protected set; }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { ARGB32 = 5 }
 
     public enum RenderTextureFormat { ARGB32 = 0 }
 
@@ -113,8 +98,6 @@ namespace UnityEngine {
     public class Texture2D : Texture {
         readonly Color[] _pixels;
 
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) {
             this.width = width;
             this.height = height;
@@ -123,7 +106,6 @@ namespace UnityEngine {
 
         public Color GetPixel(int x, int y) { return _pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color color) { _pixels[y * width + x] = color; }
-        public void Apply() { }
 
         // Nothing is rendered, so the pixels read are black.
         public void ReadPixels(Rect source, int destX, int destY) {

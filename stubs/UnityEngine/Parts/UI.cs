@@ -10,23 +10,17 @@ namespace UnityEngine.Events {
     [Serializable]
     public abstract class UnityEventBase {
         private protected Delegate _calls;
-
-        public void RemoveAllListeners() {
-            _calls = null;
-        }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase {
         public void AddListener(UnityAction call) { _calls = Delegate.Combine(_calls, call); }
-        public void RemoveListener(UnityAction call) { _calls = Delegate.Remove(_calls, call); }
         public void Invoke() { (_calls as UnityAction)?.Invoke(); }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase {
         public void AddListener(UnityAction<T0> call) { _calls = Delegate.Combine(_calls, call); }
-        public void RemoveListener(UnityAction<T0> call) { _calls = Delegate.Remove(_calls, call); }
         public void Invoke(T0 arg0) { (_calls as UnityAction<T0>)?.Invoke(arg0); }
     }
 }
@@ -39,8 +33,6 @@ namespace UnityEngine.UI {
     [RequireComponent(typeof(RectTransform))]
     public abstract class Graphic : UIBehaviour {
         public Color color = Color.white;
-
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -48,18 +40,15 @@ namespace UnityEngine.UI {
     public class Text : MaskableGraphic {
         [SerializeField]
         string _text = "";
-        public int fontSize = 14;
 
         public string text { get => _text; set => _text = value ?? ""; }
     }
 
     public class Image : MaskableGraphic {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class RawImage : MaskableGraphic {
-        public Texture texture;
         public Rect uvRect = new Rect(0, 0, 1, 1);
     }
 

@@ -3,35 +3,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
-using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine {
-    public class WWW : CustomYieldInstruction, IDisposable {
+    public class WWW : CustomYieldInstruction {
         static readonly HttpClient _client = new HttpClient();
-        readonly CancellationTokenSource _cancel = new CancellationTokenSource();
         volatile bool _isDone;
         string _error;
-        byte[] _bytes = new byte[0];
         Dictionary<string, string> _responseHeaders = new Dictionary<string, string>();
-
-        public WWW(string url) : this(url, null, null) { }
 
         public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
             Task.Run(() => Send(url, postData, headers));
         }
 
-        public bool isDone => _isDone;
         public string error => _error;
-        public byte[] bytes => _bytes;
-        public string text => Encoding.UTF8.GetString(_bytes);
         public Dictionary<string, string> responseHeaders => _responseHeaders;
         public override bool keepWaiting => !_isDone;
-
-        public void Dispose() {
-            _cancel.Cancel();
-        }
 
         async Task Send(string url, byte[] postData, Dictionary<string, string> headers) {
             try {
@@ -45,14 +32,13 @@ namespace UnityEngine {
                     request.Content.Headers.Remove(header.Key);
                     request.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
                 }
-                using HttpResponseMessage response = await _client.SendAsync(request, _cancel.Token);
+                using HttpResponseMessage response = await _client.SendAsync(request);
                 var received = new Dictionary<string, string> {
                     ["STATUS"] = $"HTTP/{response.Version} {(int)response.StatusCode} {response.ReasonPhrase}"
                 };
                 foreach (var header in response.Headers.Concat(response.Content.Headers)) {
                     received[header.Key.ToUpperInvariant()] = string.Join(", ", header.Value);
                 }
-                _bytes = await response.Content.ReadAsByteArrayAsync(_cancel.Token);
                 _responseHeaders = received;
                 if (!response.IsSuccessStatusCode) _error = $"{(int)response.StatusCode} {response.ReasonPhrase}";
             } catch (Exception e) {
