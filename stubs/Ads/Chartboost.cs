@@ -27,7 +27,6 @@ namespace ChartboostSDK {
                 _interstitials.Clear();
                 _rewardedVideos.Clear();
                 didInitialize = null;
-                didCloseInterstitial = null;
                 didCloseRewardedVideo = null;
             };
         }
@@ -35,7 +34,6 @@ namespace ChartboostSDK {
 #pragma warning disable CS0414 // nothing here initialises the SDK
         public static event Action<bool> didInitialize;
 #pragma warning restore CS0414
-        public static event Action<CBLocation> didCloseInterstitial;
         public static event Action<CBLocation> didCloseRewardedVideo;
 
         public static void cacheInterstitial(CBLocation location) {
@@ -47,9 +45,7 @@ namespace ChartboostSDK {
         }
 
         public static void showInterstitial(CBLocation location) {
-            if (Show(_interstitials, location)) {
-                didCloseInterstitial?.Invoke(location);
-            }
+            Show(_interstitials, location);
         }
 
         public static void cacheRewardedVideo(CBLocation location) {

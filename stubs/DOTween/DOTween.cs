@@ -35,16 +35,11 @@ namespace DG.Tweening {
         // Called when the tween starts (after its delay); captures the start value and returns what applies a position.
         internal Func _start;
         float _elapsed;
-        bool _killed;
         System.Action<float> _apply;
-
-        public void Kill() {
-            _killed = true;
-        }
 
         // Returns false once the tween is over.
         internal bool Advance(float deltaTime) {
-            if (_killed || _target == null) return false;
+            if (_target == null) return false;
             _elapsed += deltaTime;
             float t = _elapsed - _delay;
             if (t < 0) return true;
@@ -91,10 +86,6 @@ namespace DG.Tweening {
                 Vector3 from = target.localScale;
                 return p => target.localScale = Vector3.LerpUnclamped(from, endValue, p);
             });
-        }
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration) {
-            return target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
         public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true) {

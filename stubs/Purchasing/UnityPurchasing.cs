@@ -117,24 +117,14 @@ namespace UnityEngine.Purchasing {
     public interface IPurchasingModule { }
 
     public class StandardPurchasingModule : IPurchasingModule {
-        private static readonly HashSet<string> _confirmed = new HashSet<string>();
-
         static StandardPurchasingModule() {
             Engine.Resetting += () => {
                 AcceptPayments = false;
-                _confirmed.Clear();
             };
         }
 
         /// <summary>For tests only: when true, purchases are paid and reach the listener's ProcessPurchase.</summary>
         public static bool AcceptPayments { get; set; }
-
-        /// <summary>Ids of the products whose purchase was confirmed.</summary>
-        public static IReadOnlyCollection<string> ConfirmedPurchases { get { return _confirmed; } }
-
-        internal static void Confirm(Product product) {
-            _confirmed.Add(product.definition.id);
-        }
 
         public static StandardPurchasingModule Instance() {
             return new StandardPurchasingModule();
@@ -187,9 +177,7 @@ namespace UnityEngine.Purchasing {
             }
         }
 
-        public void ConfirmPendingPurchase(Product product) {
-            StandardPurchasingModule.Confirm(product);
-        }
+        public void ConfirmPendingPurchase(Product product) { }
 
         public T GetExtension<T>() where T : IStoreExtension {
             return (T)(object)this;

@@ -67,9 +67,5 @@ namespace UnityEngine {
         public static void ReportScore(long score, string board, Action<bool> callback) {
             Active.ReportScore(score, board, callback);
         }
-
-        public static void ShowLeaderboardUI() {
-            Active.ShowLeaderboardUI();
-        }
     }
 }
