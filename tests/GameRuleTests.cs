@@ -54,6 +54,29 @@ namespace DiscoDave.Tests {
         }
 
         [Fact]
+        public void APulseOrFlashRestartedMidwayEndsOnItsOwnColourAndAResetEndsAFlash() {
+            Start();
+            Play();
+            var board = Active<Board>();
+            var tile = board.CentreTile;
+            var light = board.Lights[0];
+            light.SetColor(Color.red);
+            for (int i = 0; i < 2; i++) {
+                tile.Pulsate(board.PulseCurve);
+                light.Highlight();
+                Frames(5);
+            }
+            Frames(30);
+            Assert.Equal(Board.Palette[tile.ColorIndex], tile.GetComponentInChildren<Renderer>().material.GetColor("_Emission"));
+            Assert.Equal(Color.red, light.GetMaterial().GetColor("_Emission"));
+            light.Highlight();
+            Frames(1);
+            light.ResetBurst();
+            Frames(1);
+            Assert.Equal(Color.red, light.GetMaterial().GetColor("_Emission"));
+        }
+
+        [Fact]
         public void EventedTutorialRunsOnlyItsNextStep() {
             string log = "";
             var tutorial = new EventedTutorial(new[] {

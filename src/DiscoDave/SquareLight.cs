@@ -23,6 +23,7 @@ namespace DiscoDave {
     Renderer _lightbulb;
     Color _color;
     Color _toColor = Color.black;
+    Coroutine _highlight;
 
     void Awake() {
       _lightbulb = GetComponent<Renderer>();
@@ -51,7 +52,8 @@ namespace DiscoDave {
     }
 
     public void Highlight() {
-      StartCoroutine(HighlightCoroutine());
+      if(_highlight != null) StopCoroutine(_highlight);
+      _highlight = StartCoroutine(HighlightCoroutine());
     }
 
     /// <summary>
@@ -67,6 +69,8 @@ namespace DiscoDave {
       while(t < 1) {
         t = Mathf.Clamp01(t + Time.unscaledDeltaTime / burstTime);
         SetColor(Color.Lerp(fromColor, _toColor, _burstCurve.Evaluate(t)));
+        // The flash is only shown: the light keeps its own colour for a highlight that follows.
+        _color = _toColor;
         yield return null;
       }
     }
@@ -76,6 +80,7 @@ namespace DiscoDave {
     /// until a highlight has run.
     /// </summary>
     public void ResetBurst() {
+      if(_highlight != null) StopCoroutine(_highlight);
       SetColor(_toColor);
     }
 

@@ -13,6 +13,7 @@ namespace DiscoDave {
     Vector3 _diff;
 
     Material _material;
+    Color _color;
     [SerializeField]
     Renderer[] _lightRays;
 
@@ -22,6 +23,7 @@ namespace DiscoDave {
     /// </summary>
     public void SetColor(int newIndex, Color newColor) {
       _colorIndex = newIndex;
+      _color = newColor;
       _material.SetColor(EMISSION_COLOR_ID, newColor);
       foreach(var lightRay in _lightRays) {
         lightRay.material.SetColor("_TintColor", new Color(newColor.r, newColor.g, newColor.b, lightRay.material.GetColor("_TintColor").a));
@@ -61,13 +63,13 @@ namespace DiscoDave {
     }
 
     /// <summary>
-    /// Flashes white and eases back to the colour held at start, in about two thirds of a second.
+    /// Flashes white and eases back to the tile's colour, in about two thirds of a second.
     /// </summary>
     IEnumerator LightTileCoroutine(AnimationCurve curve) {
       float t = 0;
 
       Color from = Color.white;
-      Color to = _material.GetColor(EMISSION_COLOR_ID);
+      Color to = _color;
 
       while(t < 1) {
         Color tempColor = Color.Lerp(from, to, curve.Evaluate(t));

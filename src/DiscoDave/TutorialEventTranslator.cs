@@ -13,11 +13,9 @@ namespace DiscoDave {
     }
 
     public static TutorialEvent Translatate(CharacterEvent cevent){
-      var result = TutorialEvents.Empty;
-      // TryGetValue writes the default value when the key is missing, which replaces Empty with
-      // that default.
-      _characterEvents.TryGetValue(cevent, out result);
-      return result;
+      TutorialEvent result;
+      // TryGetValue writes the default value when the key is missing, so Empty is returned then.
+      return _characterEvents.TryGetValue(cevent, out result) ? result : TutorialEvents.Empty;
     }
   }
 }
