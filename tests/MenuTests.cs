@@ -122,9 +122,14 @@ namespace DiscoDave.Tests {
             Assert.InRange(gift, 20, 90);
             Assert.Equal(0, gift % 10);
             Sees("_giftCoins: " + gift, "_profileCoins: " + Profile.Coins);
-            Run("tap GiftScreen.BackButtonHandler");
+            Run("tap GiftScreen.BackButtonHandler", "click FREE GIFT");
+            Assert.Null(Active<GiftScreen>());
             Round(AGAIN);
             Sees("5h 59m UNTIL FREE GIFT");
+            Profile.SetNextFreeGift(DateTime.Now.Ticks);
+            Round(AGAIN);
+            Run("click FREE GIFT", "tap GiftScreen.BackButtonHandler");
+            Assert.Null(Active<GiftScreen>());
         }
 
         [Fact]

@@ -124,7 +124,10 @@ namespace DiscoDave
 		}
 
 		private void ShowGiftScreen(StackableBanner banner) {
-			_screenStack.Push(Screens.Gift);
+			// The banner stays up after the gift is opened, so only a gift that is due opens the
+			// screen.
+			if (_freeGifter.GetGiftStatus().Available)
+				_screenStack.Push(Screens.Gift);
 		}
 
 		public void RemovedFromStack() {
@@ -165,8 +168,9 @@ namespace DiscoDave
 				string newScore = displayedScore.ToString("F0");
 
 				if (_scoreText.text != newScore) {
-					// Tick pitch goes from 0.5 to 1.0 as the count nears the final score.
-					_audio.PlayScoreTick(0.5f + 0.5f * displayedScore / score);
+					// Tick pitch goes from 0.5 to 1.0 as the count nears the final score; a score of 0
+					// is already there.
+					_audio.PlayScoreTick(0.5f + 0.5f * (score > 0 ? displayedScore / score : 1f));
 					_scoreText.text = newScore;
 				}
 

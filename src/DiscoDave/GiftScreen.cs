@@ -78,7 +78,8 @@ namespace DiscoDave
 			_groupsActivator.AddGroup(SHOW_WHEN_BECAME_VISIBLE, 
 				  													this.gameObject,
 				  													_giftPanel.gameObject, 
-				  													_openGiftButton.gameObject);
+				  													_openGiftButton.gameObject,
+				  													_backButton.gameObject);
 
 			_groupsActivator.AddGroup(HIDE_WHEN_BECAME_VISIBLE, 
 				  													_giftCoins.gameObject, 
@@ -160,8 +161,8 @@ namespace DiscoDave
 			var elapsed = 0f;
 			while(elapsed < duration)
 			{
-				// The curve is sampled in 0..1. The last frame stops short of 1, so the shown
-				// value may never quite reach the full count.
+				// The curve is sampled in 0..1. The last frame stops short of 1, so the full count is
+				// set after the loop.
 				float displayed = _coinsAnimCurve.Evaluate(elapsed / duration) * coins;
 				
 				string newCoins = displayed.ToString("F0");
@@ -177,6 +178,7 @@ namespace DiscoDave
 				yield return null;
 			}
 
+			_giftCoins.text = coins.ToString();
 			_audio.PlayCoinCollect();
 			UpdateProfileCoins();
 		}
