@@ -62,7 +62,8 @@ public class LogoAnimation : MonoBehaviour {
       yield return null;
     }
 
-    // The last step can stop short of the target when the curve ends below one.
+    // The last step stops short of the target, so it is set exactly.
+    obj.position = to;
     obj.gameObject.SetActive(!hide);
   }
 }

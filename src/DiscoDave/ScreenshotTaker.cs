@@ -36,6 +36,7 @@ namespace DiscoDave {
         _camera.targetTexture = null;
         Destroy(ss);
         byte[] bytes = screenshotTexture.EncodeToPNG();
+        Destroy(screenshotTexture);
         // A file time stamp keeps each name different; the path is relative to the working
         // directory.
         string filename = String.Format("{0}_{1}.png", Application.productName, DateTime.Now.ToFileTime().ToString());
