@@ -91,7 +91,7 @@ namespace DiscoDave
 			int unlockedCharactersCount = GetUnlockedCharactersCount(_scrollItems);
 			_collectionInfoText.text = string.Format("UNLOCKED: {0}/{1}", unlockedCharactersCount, _scrollItems.Length);
 
-			var itemGroGetter = _scrollItems.Select(x => x.UICharacter.gameObject);
+			var itemGameObjects = _scrollItems.Select(x => x.UICharacter.gameObject);
 			// Spacing and scale follow screen height, with integer division: at 960 pixels high,
 			// spacing is 200, normal scale 120 and snapped scale 240.
 			ScrollLayoutParams layoutParams = new ScrollLayoutParams() {
@@ -100,7 +100,7 @@ namespace DiscoDave
 				ItemSnappedScale = Screen.height * 200 / 800 
 			};
 
-			_snappingScroll.Init(itemGroGetter, layoutParams);
+			_snappingScroll.Init(itemGameObjects, layoutParams);
 			_snappingScroll.OnItemFocus = _onItemFocus;
 
 			// Subscribed while the screen is on the stack, so purchases made here unlock the

@@ -28,19 +28,19 @@ namespace DiscoDave {
         /// event does.
         /// </summary>
         IEnumerable<TutorialStep> TutorialSteps() {
-            Action no_op = () => { };
+            Action noOp = () => { };
 
             return new TutorialStep[]{
                 new TutorialStep(TutorialEvents.GameStarted, ShowScreen(Screens.TutorialControls, pauseGame: false)),
                 new TutorialStep(TutorialEvents.DaveMoved, PopScreen(unpauseGame: true)),
-                new TutorialStep(TutorialEvents.DaveHitGround, no_op),
+                new TutorialStep(TutorialEvents.DaveHitGround, noOp),
                 new TutorialStep(TutorialEvents.DaveAtMaxHeight, ShowScreen(Screens.TutorialRules, pauseGame: true)),
-                new TutorialStep(TutorialEvents.TutorialColorTimeout, no_op),
+                new TutorialStep(TutorialEvents.TutorialColorTimeout, noOp),
                 new TutorialStep(TutorialEvents.UserSwiped, PopScreen(unpauseGame: true)),
                 new TutorialStep(TutorialEvents.DaveAtMaxHeight, ShowCombos),
-                new TutorialStep(TutorialEvents.TutorialComboTimeout, no_op),
+                new TutorialStep(TutorialEvents.TutorialComboTimeout, noOp),
                 new TutorialStep(TutorialEvents.UserSwiped, CloseCombos),
-                new TutorialStep(TutorialEvents.DaveAtMaxHeight, no_op),
+                new TutorialStep(TutorialEvents.DaveAtMaxHeight, noOp),
                 new TutorialStep(
                     TutorialEvents.UserSwiped,
                     () => {

@@ -70,7 +70,7 @@ namespace DiscoDave
         }
         private void OnCharacterEvent(GameStatus status) {
             var charEvent = status.CharacterEvent;
-            _tutorial.Consume(TutorialEventTranslator.Translatate(charEvent));
+            _tutorial.Consume(TutorialEventTranslator.Translate(charEvent));
         }
         private void OnGameOver(GameStatus status) {
 

@@ -123,8 +123,8 @@ namespace DiscoDave
 
         private void MonitorScreenStack()
         {
-            IAnalytics unity_analytics = AtlasExtensions.Resolve<IAnalytics>();
-            _navigationAnalytics = new NavigationAnalytics(_screenStack, unity_analytics);
+            IAnalytics analytics = AtlasExtensions.Resolve<IAnalytics>();
+            _navigationAnalytics = new NavigationAnalytics(_screenStack, analytics);
         }
 
         private void InitGameConfig()
@@ -154,14 +154,14 @@ namespace DiscoDave
         {
             var shop = AtlasExtensions.Resolve<Shop>();
             var characterUnlocker = AtlasExtensions.Resolve<CharacterUnlocker>();
-            var unity_analytics = AtlasExtensions.Resolve<IAnalytics>() as UnityAnalytics;
+            var unityAnalytics = AtlasExtensions.Resolve<IAnalytics>() as UnityAnalytics;
 
             Action<string> logPurchase = (productId) =>
             {
                 if (_buildConfig.EnableAnalytics)
                 {
                     var meta = shop.GetMetaForProduct(productId);
-                    unity_analytics.LogTransaction(productId, meta.CurrencyAmount, meta.CurrencyCode);
+                    unityAnalytics.LogTransaction(productId, meta.CurrencyAmount, meta.CurrencyCode);
                 }
             };
 
@@ -279,8 +279,8 @@ namespace DiscoDave
 
         private void InitGame()
         {
-            var board_go = Instantiate(_boardPrefab);
-            var board = board_go.GetComponent<Board>();
+            var boardGo = Instantiate(_boardPrefab);
+            var board = boardGo.GetComponent<Board>();
             var audio = AtlasExtensions.Resolve<DiscoAudio>();
             var coroutines = AtlasExtensions.Resolve<Coroutines>();
             _game = new Game(board, coroutines, audio);

@@ -103,8 +103,8 @@ namespace DiscoDave {
 
         public int GetUnlockedCharactersCount(ICollection<CharacterData> charData) {
             int count = 0;
-            foreach (CharacterData shaunData in charData) {
-                if (HasUnlockedCharacter(shaunData.Id)) {
+            foreach (CharacterData characterData in charData) {
+                if (HasUnlockedCharacter(characterData.Id)) {
                     count++;
                 }
             }

@@ -12,10 +12,10 @@ namespace DiscoDave {
       _characterEvents.Add(CharacterEvent.DaveMoved, TutorialEvents.DaveMoved);
     }
 
-    public static TutorialEvent Translatate(CharacterEvent cevent){
+    public static TutorialEvent Translate(CharacterEvent characterEvent){
       TutorialEvent result;
       // TryGetValue writes the default value when the key is missing, so Empty is returned then.
-      return _characterEvents.TryGetValue(cevent, out result) ? result : TutorialEvents.Empty;
+      return _characterEvents.TryGetValue(characterEvent, out result) ? result : TutorialEvents.Empty;
     }
   }
 }
