@@ -18,11 +18,7 @@ namespace DiscoDave
 		private const string SHOW_WHEN_BECAME_VISIBLE		= "show-when-visible";
 		private const string HIDE_WHEN_BECAME_VISIBLE 		= "hide-when-visible";
 		private const string TO_HIDE_BEFORE_ANIMATION 		= "hide-before-animation";
-		/// <summary>
-		/// The value reads "hide-after-animation" though the group is shown after the animation;
-		/// only the key's uniqueness matters here.
-		/// </summary>
-		private const string TO_SHOW_AFTER_ANIMATION    	= "hide-after-animation";
+		private const string TO_SHOW_AFTER_ANIMATION    	= "show-after-animation";
 		private const string HIDE_WHEN_BECAME_HIDDEN     	= "hide-when-hidden";
 
 		private GroupsActivator _groupsActivator = new GroupsActivator();

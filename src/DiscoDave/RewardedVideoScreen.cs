@@ -17,11 +17,7 @@ namespace DiscoDave
 		private const string SHOW_WHEN_VISIBLE	= "show-when-visible";
 		private const string HIDE_WHEN_VISIBLE 	= "hide-when-visible";
 		private const string HIDE_WHEN_HIDDEN   = "hide-when-hidden";
-		/// <summary>
-		/// The value reads "hide-after-animation" though the group is shown; only the key's
-		/// uniqueness matters.
-		/// </summary>
-		private const string TO_SHOW_AFTER_ANIMATION = "hide-after-animation";
+		private const string TO_SHOW_AFTER_ANIMATION = "show-after-animation";
 
 		[SerializeField]
 		private Animation _giftAnimation;
