@@ -50,7 +50,7 @@ namespace DiscoDave
 			// Groups name the objects switched together at each stage; one object can belong to
 			// several groups.
 			_uiActivator.AddGroup(SHOW_WHEN_BECAME_VISIBLE,
-				gameObject, _backButton.gameObject, _coinView.gameObject, _loterryContent.gameObject, _unlockButton);
+				gameObject, _backButton, _coinView, _loterryContent.gameObject, _unlockButton);
 
 			_uiActivator.AddGroup(HIDE_WHEN_BECAME_VISIBLE, _newMessageText.gameObject, _characterNameText.gameObject, _playButton);
 
@@ -145,8 +145,8 @@ namespace DiscoDave
 			// Parents without keeping world position, so the fixed scale and rotation below are
 			// local to the box.
 			charTransform.SetParent(_musicBoxCharacterParent, false);
-			charTransform.transform.localScale = new Vector3(0.23f, 0.23f, 0.23f);
-			charTransform.transform.localRotation = Quaternion.Euler(0, -90f, 0);
+			charTransform.localScale = new Vector3(0.23f, 0.23f, 0.23f);
+			charTransform.localRotation = Quaternion.Euler(0, -90f, 0);
 
 			_musicBoxAnimation.Play(ANIMATION_NAME);
 			return _musicBoxAnimation[ANIMATION_NAME].length;

@@ -44,8 +44,7 @@ namespace DiscoDave {
         /// </summary>
         int RandomCoins() {
             // we want to generate just 10s
-            int temp = UnityEngine.Random.Range(_minCoins / 10, _maxCoins / 10 + 1);
-            return temp * 10;
+            return UnityEngine.Random.Range(_minCoins / 10, _maxCoins / 10 + 1) * 10;
         }
 
         /// <summary>

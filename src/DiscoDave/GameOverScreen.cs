@@ -233,7 +233,6 @@ namespace DiscoDave
 
 			Action<StackableBanner> action = (StackableBanner x) => {
 				_rateUs.HandleWantToRatedUs();
-				return;
 			};
 
 			banners.AddBanner("RATE US", "OK", action);
@@ -249,7 +248,6 @@ namespace DiscoDave
 				// The ad banner is offered at most once per round; gameplay re-enables it at game
 				// over.
 				_rewardedVideos.AvailableThisTurn = false;
-				return;
 			};
 
 			banners.AddBanner("WATCH AD", _adsSprite, action);

@@ -128,8 +128,7 @@ namespace DiscoDave {
         /// Stored as a string because PlayerPrefs cannot hold a long.
         /// </summary>
         public void SetNextFreeGift(long time) {
-            string strValue = time.ToString();
-            PlayerPrefs.SetString(FREE_GIFT, strValue);
+            PlayerPrefs.SetString(FREE_GIFT, time.ToString());
         }
 
         public void BoughtProduct(string productId) {

@@ -9,7 +9,7 @@ namespace DiscoDave
 			var transform = GetComponent<Transform>();
 			// A screen 660 pixels high keeps the authored scale; at 1320 it is doubled. Applied
 			// once, on Start.
-			float factor = ((float)Screen.height)/660f;
+			float factor = Screen.height/660f;
 			transform.localScale = transform.localScale * factor;
 		}
 	}

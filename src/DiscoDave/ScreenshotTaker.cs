@@ -24,9 +24,9 @@ namespace DiscoDave {
       if(Input.GetKeyDown(_screenshotKey)) {
         // Renders at the configured size, independent of the game window, into a 24-bit depth
         // target.
-        var ss = new RenderTexture(_width, _height, 24, RenderTextureFormat.ARGB32);
-        RenderTexture.active = ss;
-        _camera.targetTexture = ss;
+        var renderTexture = new RenderTexture(_width, _height, 24, RenderTextureFormat.ARGB32);
+        RenderTexture.active = renderTexture;
+        _camera.targetTexture = renderTexture;
         _camera.Render();
         var screenshotTexture = new Texture2D(_width, _height, TextureFormat.ARGB32, false);
         // Reads from the active render texture, so it must come after Render and before active is
@@ -34,13 +34,13 @@ namespace DiscoDave {
         screenshotTexture.ReadPixels( new Rect(0, 0, _width, _height), 0, 0);
         RenderTexture.active = null;
         _camera.targetTexture = null;
-        Destroy(ss);
+        Destroy(renderTexture);
         byte[] bytes = screenshotTexture.EncodeToPNG();
         Destroy(screenshotTexture);
         // A file time stamp keeps each name different; the path is relative to the working
         // directory.
-        string filename = String.Format("{0}_{1}.png", Application.productName, DateTime.Now.ToFileTime().ToString());
-        System.IO.File.WriteAllBytes(filename, bytes);
+        string filename = String.Format("{0}_{1}.png", Application.productName, DateTime.Now.ToFileTime());
+        File.WriteAllBytes(filename, bytes);
       }
     }
   }

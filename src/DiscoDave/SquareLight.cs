@@ -62,7 +62,7 @@ namespace DiscoDave {
     /// </summary>
     IEnumerator HighlightCoroutine() {
       Color fromColor = new Color(1, 1, 1, 0.8f);
-      _toColor = new Color(_color.r, _color.g, _color.b, _color.a);
+      _toColor = _color;
       float burstTime = 0.4f;
 
       float t = 0;

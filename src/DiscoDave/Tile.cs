@@ -10,8 +10,6 @@ namespace DiscoDave {
     [SerializeField]
     Transform _meshTransform;
 
-    Vector3 _diff;
-
     Material _material;
     Color _color;
     [SerializeField]
@@ -72,8 +70,7 @@ namespace DiscoDave {
       Color to = _color;
 
       while(t < 1) {
-        Color tempColor = Color.Lerp(from, to, curve.Evaluate(t));
-        _material.SetColor(EMISSION_COLOR_ID, tempColor);
+        _material.SetColor(EMISSION_COLOR_ID, Color.Lerp(from, to, curve.Evaluate(t)));
         t = Mathf.Clamp01(t + Time.deltaTime * PULSATE_SPEED);
         yield return null;
       }

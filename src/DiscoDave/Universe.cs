@@ -80,8 +80,7 @@ namespace DiscoDave {
       // zero never does.
       int pos = UnityEngine.Random.Range(1, _allCharacters.Count);
 
-      var availbableCharacters = _allCharacters;
-      var characterData = availbableCharacters[pos];
+      var characterData = _allCharacters[pos];
 
       // IsNew is worked out before unlocking; the roll itself unlocks nothing.
       return new LotteryExtraction() { Character = characterData, IsNew = !_playerProfile.HasUnlockedCharacter(characterData.Id) };

@@ -16,9 +16,7 @@ namespace FENBENOR {
             // produce the same order.
             System.Random rnd = new System.Random();
             while (n > 1) {
-                // Next(0, n) already returns 0..n-1, so the modulo never changes k. For example,
-                // with n = 3 the value of k stays in 0..2.
-                int k = (rnd.Next(0, n) % n);
+                int k = rnd.Next(0, n);
                 n--;
                 T temp = list[k];
                 list[k] = list[n];

@@ -24,8 +24,7 @@ namespace FENBENOR {
         /// </summary>
         public T Get<T>(string key) {
             var json = PlayerPrefs.GetString(key);
-            var serialized = Deserialize<T>(json);
-            return serialized;
+            return Deserialize<T>(json);
         }
 
         /// <summary>
